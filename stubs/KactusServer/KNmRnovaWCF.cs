@@ -10,7 +10,8 @@ using KNmRnovaBD.ServiceReference;
 
 namespace KactusServer
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession)]
+    // On Mono a FaultException reaches the client with its own text only with IncludeExceptionDetailInFaults.
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class KNmRnovaWCF : IKNmRnovaWCF
     {
         private static readonly SortedDictionary<string, object> Paquetes = new SortedDictionary<string, object>();
