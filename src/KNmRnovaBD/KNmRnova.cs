@@ -298,13 +298,13 @@ namespace KNmRnovaBD
             {
                 p_data_out = 0;
                 p_txtError = ce.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException te)
             {
                 p_data_out = 0;
                 p_txtError = te.Message;
-                return 0;
+                return 1;
             }
             catch (Exception ex)
             {

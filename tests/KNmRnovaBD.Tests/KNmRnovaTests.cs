@@ -58,6 +58,8 @@ namespace KNmRnovaBD.Tests
             Assert.Equal(0, Login("admin", out dataOut, out error));
             Assert.Equal(new object[] { "admin" }, dataOut);
             Assert.Equal("", error);
+            host.Close();
+            Assert.Equal(1, Login("admin", out dataOut, out error));
         }
 
         [Fact]
