@@ -9,7 +9,7 @@ namespace KNmRnovaBD
     [ComVisible(true)]
     public interface IRnovaCom
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string appServer, string serviceName);
         //------------------------------------------------------------
         //EXTENDIDOS PARA DLLS O PARA EXE -- MDI
         //------------------------------------------------------------

@@ -16,8 +16,8 @@ namespace KNmRnovaBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_appServer;
+        private string g_serviceName;
         private String Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public KNmRnova()
@@ -25,15 +25,15 @@ namespace KNmRnovaBD
         }
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_appServer, g_serviceName);
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
                 throw new COMException(g_Txterror);
         }
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string appServer, string serviceName)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            ServiceWrapper<ServiceReference.IKNmRnovaWCF> service = new ServiceWrapper<ServiceReference.IKNmRnovaWCF>(valueA, valueB);
+            g_appServer = appServer;
+            g_serviceName = serviceName;
+            ServiceWrapper<ServiceReference.IKNmRnovaWCF> service = new ServiceWrapper<ServiceReference.IKNmRnovaWCF>(appServer, serviceName);
             com = service.Channel;
         }
 		private void OnChannelFaulted(object sender, EventArgs e)

@@ -6,10 +6,10 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string appServer, string serviceName)
         {
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
-            EndpointAddress endpoint = new EndpointAddress("net.tcp://" + valueA + "/" + valueB);
+            EndpointAddress endpoint = new EndpointAddress("net.tcp://" + appServer + "/" + serviceName);
             Channel = new ChannelFactory<T>(binding, endpoint).CreateChannel();
         }
     }
