@@ -45,14 +45,14 @@ namespace KNmRnovaBD
         {
             try
             {
-                object ols = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (ols == null)
+                object oRetorno = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (oRetorno == null)
                 {
                     return DBNull.Value;
                 }
                 else
                 {
-                    return ols;
+                    return oRetorno;
                 }
             }
             catch (FaultException oFaultEx)
@@ -62,27 +62,27 @@ namespace KNmRnovaBD
             catch (CommunicationException ce)
             {
                 InicializaServer();
-                object ols = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (ols == null)
+                object oRetorno = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (oRetorno == null)
                 {
                     return DBNull.Value;
                 }
                 else
                 {
-                    return ols;
+                    return oRetorno;
                 }
             }
             catch (TimeoutException te)
             {
                 InicializaServer();
-                object ols = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (ols == null)
+                object oRetorno = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (oRetorno == null)
                 {
                     return DBNull.Value;
                 }
                 else
                 {
-                    return ols;
+                    return oRetorno;
                 }
             }
             catch (Exception ex)
@@ -111,9 +111,9 @@ namespace KNmRnovaBD
             
             try
             {
-                object ols = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parms, ref OwnerData);
+                object oRetorno = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parms, ref OwnerData);
                 Params="";
-                return ols;
+                return oRetorno;
             }
             catch (FaultException oFaultEx)
             {
@@ -122,16 +122,16 @@ namespace KNmRnovaBD
             catch (CommunicationException ce)
             {
                 InicializaServer();
-                object ols = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parms, ref OwnerData);
+                object oRetorno = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parms, ref OwnerData);
                 Params = "";
-                return ols;
+                return oRetorno;
             }
             catch (TimeoutException te)
             {
                 InicializaServer();
-                object ols = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parms, ref OwnerData);
+                object oRetorno = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref Parms, ref OwnerData);
                 Params = "";
-                return ols;
+                return oRetorno;
             }
             catch (Exception ex)
             {
@@ -286,9 +286,9 @@ namespace KNmRnovaBD
                 g_data_in = p_data_in;
                 object[] DataInParm = (object[])p_data_in;
                 object[] DataOutParm;
-                int ols = com.ProgramLogin(DataInParm, out DataOutParm, out p_txtError);
+                int lRetorno = com.ProgramLogin(DataInParm, out DataOutParm, out p_txtError);
                 p_data_out = DataOutParm;
-                return ols;
+                return lRetorno;
             }
             catch (FaultException oFaultEx)
             {
@@ -330,9 +330,9 @@ namespace KNmRnovaBD
             try
             {
                 object[] arrOut;
-                int ols = com.Generic(arrFilt, out arrOut);
+                int lRetorno = com.Generic(arrFilt, out arrOut);
                 pDataOUT = arrOut;
-                return ols;
+                return lRetorno;
             }
             catch (FaultException oFaultEx)
             {
